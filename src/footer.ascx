@@ -1,0 +1,2 @@
+<%@ Control Language="C#" ClassName="footer" Inherits="ASP.footer_ascx" %>
+<p>Hospital Registration</p>
