@@ -7,16 +7,10 @@ using Xunit;
 
 /// <summary>One test for each job of ../shared/JOBS.md that runs over HTTP (1 to 8).</summary>
 [Collection("stack")]
-public class JobTests
+public class JobTests : PageTests
 {
-    readonly Stack stack;
-    readonly Browser browser;
-
-    public JobTests(Stack stack)
+    public JobTests(Stack stack) : base(stack)
     {
-        this.stack = stack;
-        browser = new Browser(stack);
-        browser.Get("Adminresistration.aspx");
     }
 
     [Fact]

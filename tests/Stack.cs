@@ -21,27 +21,27 @@ public class Stack : IDisposable
 {
     readonly List<Process> processes = new List<Process>();
     readonly string dir;
-    public readonly string Root, Www, Connection, Url;
+    public readonly string Www, Connection, Url;
 
     public Stack()
     {
         string assembly = new Uri(typeof(Stack).Assembly.CodeBase).LocalPath; // not xunit's shadow copy
-        Root = Path.GetDirectoryName(assembly);
-        while (!File.Exists(Path.Combine(Root, "db", "schema.sql")))
-            Root = Path.GetDirectoryName(Root);
+        string root = Path.GetDirectoryName(assembly);
+        while (!File.Exists(Path.Combine(root, "db", "schema.sql")))
+            root = Path.GetDirectoryName(root);
         dir = Path.Combine(Path.GetTempPath(), "hospital-tests-" + Guid.NewGuid().ToString("N"));
         Www = Path.Combine(dir, "www");
-        Copy(Path.Combine(Root, "src"), Www);
+        Copy(Path.Combine(root, "src"), Www);
         File.Copy(assembly, Path.Combine(Www, "bin", "Tests.dll"));
         int db = FreePort(), fastcgi = FreePort(), web = FreePort();
         string config = File.ReadAllText(Path.Combine(Www, "Web.config")).Replace("127.0.0.1,1433", "127.0.0.1," + db)
             .Replace("<system.web>", "<system.web><httpModules><add name=\"CaptchaHeader\" type=\"CaptchaHeaderModule, Tests\" /></httpModules>");
         File.WriteAllText(Path.Combine(Www, "Web.config"), config);
-        File.WriteAllText(Path.Combine(dir, "nginx.conf"), File.ReadAllText(Path.Combine(Root, "conf", "nginx.conf"))
+        File.WriteAllText(Path.Combine(dir, "nginx.conf"), File.ReadAllText(Path.Combine(root, "conf", "nginx.conf"))
             .Replace("8080", web.ToString()).Replace("9000", fastcgi.ToString()).Replace("daemon off;", "daemon off;\nmaster_process off;"));
         Connection = Regex.Match(config, "connectionString=\"([^\"]+)\"").Groups[1].Value;
         Url = "http://127.0.0.1:" + web + "/";
-        Start("dotnet", string.Format("{0}/stubs/SqlServer/bin/Debug/net10.0/SqlServer.dll --port {1} --db {2}/hospital.db --schema {0}/db/schema.sql", Root, db, dir));
+        Start("dotnet", string.Format("{0}/stubs/SqlServer/bin/Debug/net10.0/SqlServer.dll --port {1} --db {2}/hospital.db --schema {0}/db/schema.sql", root, db, dir));
         Start("fastcgi-mono-server4", string.Format("/applications=/:{0} /socket=tcp:127.0.0.1:{1}", Www, fastcgi));
         Start("/usr/sbin/nginx", string.Format("-p {0} -c {0}/nginx.conf -e stderr", dir));
         for (int i = 0; ; i++)
@@ -95,6 +95,20 @@ public class Stack : IDisposable
         foreach (Process process in processes)
             process.Kill();
         Directory.Delete(dir, true);
+    }
+}
+
+/// <summary>Tests that start from the form opened in a new browser.</summary>
+public abstract class PageTests
+{
+    protected readonly Stack stack;
+    protected readonly Browser browser;
+
+    protected PageTests(Stack stack)
+    {
+        this.stack = stack;
+        browser = new Browser(stack);
+        browser.Get("Adminresistration.aspx");
     }
 }
 

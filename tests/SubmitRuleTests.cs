@@ -2,16 +2,10 @@ using Xunit;
 
 /// <summary>The checks of Button1_Click that registration rests on, and the country-only districts.</summary>
 [Collection("stack")]
-public class SubmitRuleTests
+public class SubmitRuleTests : PageTests
 {
-    readonly Stack stack;
-    readonly Browser browser;
-
-    public SubmitRuleTests(Stack stack)
+    public SubmitRuleTests(Stack stack) : base(stack)
     {
-        this.stack = stack;
-        browser = new Browser(stack);
-        browser.Get("Adminresistration.aspx");
         JobTests.Fill(browser, "goodname");
     }
 
