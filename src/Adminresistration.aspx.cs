@@ -9,11 +9,11 @@ using System.Web.UI.WebControls.WebParts;
 public partial class Adminresistration : System.Web.UI.Page
 {
     /// <summary>
-    /// This is static, so one value is shared by every request and user of this page. state_insert
+    /// This is kept in this page's ViewState, so each user's form has its own value. state_insert
     /// sets it, and district_insert reads it to choose between the state-filtered and the
     /// country-only district query.
     /// </summary>
-    static int state_status;
+    int state_status { get { return Convert.ToInt32(ViewState["state_status"]); } set { ViewState["state_status"] = value; } }
     private string medi_claim = "";
     /// <summary>
     /// Any failed check in Button1_Click sets this to 1. Once it is 1, that handler skips all work

@@ -49,6 +49,10 @@ public class JobTests : PageTests
     {
         browser.Form["drp_country"] = "1";
         browser.Post("drp_country");
+        Browser other = new Browser(stack); // meanwhile another user picks a country without states
+        other.Get("Adminresistration.aspx");
+        other.Form["drp_country"] = "3";
+        other.Post("drp_country");
         browser.Form["drp_state"] = "1";
         browser.Post("drp_state");
         Assert.Equal(new[] { "Select District", "Ernakulam", "Thrissur" }, browser.Options("drp_district"));
