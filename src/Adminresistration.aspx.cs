@@ -49,7 +49,7 @@ public partial class Adminresistration : System.Web.UI.Page
             hos_id.Visible = false;
 
             // Button1_Click compares the user's entry against this Session value. If the session
-            // has lost it, the ToString call there throws.
+            // has lost it, no entry matches and a new code is issued.
             Session["CaptchaImageText"] = GenerateRandomCode();
         }
         Page.MaintainScrollPositionOnPostBack = true;
@@ -370,7 +370,7 @@ public partial class Adminresistration : System.Web.UI.Page
 
             // The captcha is checked first. A mismatch clears the box and issues a new code, and
             // none of the other checks run.
-            if (CodeNumberTextBox.Text == Session["CaptchaImageText"].ToString())
+            if (CodeNumberTextBox.Text == (string)Session["CaptchaImageText"])
             {
                 // The username must be 6 or more characters, not counting the "HA" prefix added
                 // when it is stored.

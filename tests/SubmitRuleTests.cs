@@ -45,6 +45,13 @@ public class SubmitRuleTests : PageTests
         browser.Post("btnsubmit");
         Assert.Contains("Incorrect Code, try again.", browser.Html);
         Assert.NotEqual(code, browser.Code);
+
+        Browser expired = new Browser(stack) { Html = browser.Html, Path = browser.Path }; // the session is gone
+        foreach (var field in browser.Form)
+            expired.Form[field.Key] = field.Value;
+        expired.Form["CodeNumberTextBox"] = browser.Code;
+        expired.Post("btnsubmit");
+        Assert.Contains("Incorrect Code, try again.", expired.Html);
     }
 
     [Fact]
