@@ -705,9 +705,8 @@ public partial class Adminresistration : System.Web.UI.Page
                 con.Open();
 
                 string no = "HA" + txtuser_nm.Text;
-                // The candidate hid is the 6 digits at positions 3 to 8 of the current file time.
-                // For example, "129315432101234567" gives "154321".
-                string u = System.DateTime.Now.ToFileTime().ToString().Substring(3, 6);
+                // The candidate hid is a random 6-digit number, from 100000 to 999999.
+                string u = (100000 + next_random(900000)).ToString();
                 string s = "select username from administrator where username=@username";
                 string s1 = "select hid from administrator where hid=" + Convert.ToInt32(u) + "";
                 SqlCommand chk_cmd = null;

@@ -116,24 +116,22 @@ public class JobTests : PageTests
         browser.Form["txtcompany"] = "Star Health";
         browser.Form["Textbox1"] = "Railway station";
         browser.Form["Textbox4"] = "2.5";
-        try
-        {
-            browser.Post("btnsubmit");
-            Assert.Equal("reg_complete.aspx", browser.Path);
-            string hid = stack.Scalar("select hid from administrator where username='HAcityhosp'").ToString();
-            foreach (string shown in new[] { "City Care", "HAcityhosp", hid, "INR" })
-                Assert.Contains(shown, browser.Html);
-            Assert.Equal("secret1", Decrypt((string)stack.Scalar("select password from administrator where hid=" + hid)));
-            Assert.Equal("City Care|Kerala|Thrissur|Star Health|INR|1", stack.Scalar("select hname||'|'||state||'|'||district||'|'||mediclaim||'|'||currency_mode||'|'||ayur_status from hospital where hid=" + hid));
-            Assert.Equal(0, stack.Scalar("select Status from HosptblFlowInformation where Hid=" + hid));
-            Assert.Equal("1 1 2 Clinic gate 1.0|1 1 2 Railway station 2.5|1 1 2 Not Mentioned 0.0", stack.Scalar(
-                "select group_concat(country_id||' '||state_id||' '||district_id||' '||land||' '||distance, '|') from (select * from landmark where hid=" + hid + " order by count_land)"));
-        }
-        finally
-        {
-            // The hospital id comes from the clock: a later check in the same minutes would find it taken.
-            stack.Scalar("delete from administrator where username='HAcityhosp'");
-        }
+        browser.Post("btnsubmit");
+        Assert.Equal("reg_complete.aspx", browser.Path);
+        string hid = stack.Scalar("select hid from administrator where username='HAcityhosp'").ToString();
+        foreach (string shown in new[] { "City Care", "HAcityhosp", hid, "INR" })
+            Assert.Contains(shown, browser.Html);
+        Assert.Equal("secret1", Decrypt((string)stack.Scalar("select password from administrator where hid=" + hid)));
+        Assert.Equal("City Care|Kerala|Thrissur|Star Health|INR|1", stack.Scalar("select hname||'|'||state||'|'||district||'|'||mediclaim||'|'||currency_mode||'|'||ayur_status from hospital where hid=" + hid));
+        Assert.Equal(0, stack.Scalar("select Status from HosptblFlowInformation where Hid=" + hid));
+        Assert.Equal("1 1 2 Clinic gate 1.0|1 1 2 Railway station 2.5|1 1 2 Not Mentioned 0.0", stack.Scalar(
+            "select group_concat(country_id||' '||state_id||' '||district_id||' '||land||' '||distance, '|') from (select * from landmark where hid=" + hid + " order by count_land)"));
+
+        Browser other = new Browser(stack); // another hospital checks its username right after
+        other.Get("Adminresistration.aspx");
+        other.Form["txtuser_nm"] = "otherhosp";
+        other.Post("lkbtnuser");
+        Assert.Contains(">Available</span>", other.Html);
     }
 
     [Fact]
