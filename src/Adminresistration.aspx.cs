@@ -34,7 +34,8 @@ public partial class Adminresistration : System.Web.UI.Page
     private System.Security.Cryptography.RandomNumberGenerator random = System.Security.Cryptography.RandomNumberGenerator.Create();
     /// <summary>
     /// Everything in the IsPostBack block runs only on the first GET. The captcha code generated
-    /// there lives in Session and changes only after a wrong entry or a lk_new_code click.
+    /// there lives in Session and changes only after a wrong entry, a registration or a lk_new_code
+    /// click.
     /// </summary>
     protected void Page_Load(object sender, EventArgs e)
     {
@@ -225,6 +226,8 @@ public partial class Adminresistration : System.Web.UI.Page
             // this string. Any other result is shown to the user as the message.
             if (s1 == "2nd insert Complete")
             {
+                // The account is stored: the solved code is spent.
+                Session["CaptchaImageText"] = GenerateRandomCode();
                 string conn = common.connect();
                 SqlConnection con = new SqlConnection(conn);
                 try

@@ -116,6 +116,7 @@ public class JobTests : PageTests
         browser.Form["txtcompany"] = "Star Health";
         browser.Form["Textbox1"] = "Railway station";
         browser.Form["Textbox4"] = "2.5";
+        string form = browser.Html;
         browser.Post("btnsubmit");
         Assert.Equal("reg_complete.aspx", browser.Path);
         string hid = stack.Scalar("select hid from administrator where username='HAcityhosp'").ToString();
@@ -126,6 +127,12 @@ public class JobTests : PageTests
         Assert.Equal(0, stack.Scalar("select Status from HosptblFlowInformation where Hid=" + hid));
         Assert.Equal("1 1 2 Clinic gate 1.0|1 1 2 Railway station 2.5|1 1 2 Not Mentioned 0.0", stack.Scalar(
             "select group_concat(country_id||' '||state_id||' '||district_id||' '||land||' '||distance, '|') from (select * from landmark where hid=" + hid + " order by count_land)"));
+
+        browser.Html = form; // the same form and solved code, sent once more for another account
+        browser.Path = "Adminresistration.aspx";
+        browser.Form["txtuser_nm"] = "cityhosp2";
+        browser.Post("btnsubmit");
+        Assert.Contains("Incorrect Code, try again.", browser.Html);
 
         Browser other = new Browser(stack); // another hospital checks its username right after
         other.Get("Adminresistration.aspx");
