@@ -637,8 +637,9 @@ public partial class Adminresistration : System.Web.UI.Page
             DataSet ds = new DataSet();
             adp.SelectCommand = cmd;
             adp.Fill(ds, "tblDistrict");
-            // As with states, a single district result is shown as "No District".
-            if (ds.Tables["tblDistrict"].Rows.Count > 1)
+            // Unlike states, a single district is listed. Only no district at all is shown as
+            // "No District".
+            if (ds.Tables["tblDistrict"].Rows.Count > 0)
             {
                 drp_district.DataSource = ds;
                 drp_district.DataBind();

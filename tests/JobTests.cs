@@ -59,6 +59,13 @@ public class JobTests : PageTests
         browser.Form["drp_state"] = "2";
         browser.Post("drp_state");
         Assert.Equal(new[] { "Select District", "Chennai", "Madurai" }, browser.Options("drp_district"));
+
+        stack.Scalar("delete from tblDistrict where Dist_id=10; insert into tblDistrict (Dist_id,Dist_nm,Count_id,State_id,status) values (10,'Pokhara',2,4,'1')");
+        browser.Form["drp_country"] = "2";
+        browser.Post("drp_country");
+        browser.Form["drp_state"] = "4";
+        browser.Post("drp_state");
+        Assert.Equal(new[] { "Select District", "Pokhara" }, browser.Options("drp_district"));
     }
 
     [Fact]
