@@ -203,6 +203,10 @@ public partial class Adminresistration : System.Web.UI.Page
 
                     FileStream fs = new FileStream(path, FileMode.Append);
                     FileInfo file1 = new FileInfo(PathInFolder(xmlFolder, txtcompany.Text));
+                    if (string.Equals(file1.FullName, file.FullName, StringComparison.OrdinalIgnoreCase))
+                    {
+                        throw new ArgumentException("Invalid file name.");
+                    }
                     FileStream fs1 = file1.OpenRead();
                     byte[] buffer = new byte[fs1.Length];
                     fs1.Read(buffer, 0, (int)fs1.Length);
