@@ -154,7 +154,7 @@ public partial class Adminresistration : System.Web.UI.Page
     }
     protected void Button1_Click(object sender, ImageClickEventArgs e)
     {
-        if (Session["CheckUser"] == null)
+        if (!txtuser_nm.Text.Trim().Equals(Session["CheckUser"]))
         {
             lblmsg.Text = "Check for User Name  availability.";
         }
@@ -311,7 +311,7 @@ public partial class Adminresistration : System.Web.UI.Page
             {
                 lbluser.Visible = true;
                 
-                Session["CheckUser"] = "true";
+                Session["CheckUser"] = txtuser_nm.Text.Trim();
 
                 lbluser.Text = "this User name is available..";
 
