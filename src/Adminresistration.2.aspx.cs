@@ -179,7 +179,7 @@ public partial class Adminresistration : System.Web.UI.Page
                         }
                     }
                             dr.Close();
-                if(val==0)
+                if(val==0 && chk_terms.Checked)
                 {
                  System.IO.FileInfo file;
                  string path;
