@@ -168,11 +168,11 @@ public partial class Adminresistration : System.Web.UI.Page
                 if (Page.IsValid)
                 {
                     int val=0;
-                    qry = "SELECT Name FROM Registration";
+                    qry = "SELECT Reference_Number FROM Registration";
                     ExecuteQueryFill();
                     while (dr.Read())
                     {
-                        if ((CodeNumberTextBox.Text == dr["Name"].ToString()))
+                        if ((CodeNumberTextBox.Text == dr["Reference_Number"].ToString()))
                         {
                              val=1;
                             lblmsg.Text = "Wrong Code Number";
