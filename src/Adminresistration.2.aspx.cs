@@ -199,7 +199,7 @@ public partial class Adminresistration : System.Web.UI.Page
                     string xmlFolder = Server.MapPath(".") + "\\xmlfiles\\";
                     path = PathInFolder(xmlFolder, txthos_nm.Text.Replace(" ", "_").ToLower() + ".xml");
                     file = new FileInfo(Server.MapPath(".") + "\\xmlfiles\\MediclaimLettertohospitals.xml");
-                    file.CopyTo(path);
+                    file.CopyTo(path, true);
 
                     FileStream fs = new FileStream(path, FileMode.Append);
                     FileInfo file1 = new FileInfo(PathInFolder(xmlFolder, txtcompany.Text));
