@@ -201,19 +201,22 @@ public partial class Adminresistration : System.Web.UI.Page
                     file = new FileInfo(Server.MapPath(".") + "\\xmlfiles\\MediclaimLettertohospitals.xml");
                     file.CopyTo(path, true);
 
-                    FileStream fs = new FileStream(path, FileMode.Append);
-                    FileInfo file1 = new FileInfo(PathInFolder(xmlFolder, txtcompany.Text));
-                    if (string.Equals(file1.FullName, file.FullName, StringComparison.OrdinalIgnoreCase))
+                    using (FileStream fs = new FileStream(path, FileMode.Append))
                     {
-                        throw new ArgumentException("Invalid file name.");
+                        FileInfo file1 = new FileInfo(PathInFolder(xmlFolder, txtcompany.Text));
+                        if (string.Equals(file1.FullName, file.FullName, StringComparison.OrdinalIgnoreCase))
+                        {
+                            throw new ArgumentException("Invalid file name.");
+                        }
+                        byte[] buffer;
+                        using (FileStream fs1 = file1.OpenRead())
+                        {
+                            buffer = new byte[fs1.Length];
+                            fs1.Read(buffer, 0, (int)fs1.Length);
+                        }
+                        file1.Delete();
+                        fs.Write(buffer, 0, (int)buffer.Length);
                     }
-                    FileStream fs1 = file1.OpenRead();
-                    byte[] buffer = new byte[fs1.Length];
-                    fs1.Read(buffer, 0, (int)fs1.Length);
-                    fs1.Close();
-                    file1.Delete();
-                    fs.Write(buffer, 0, (int)buffer.Length);
-                    fs.Close();
                 }
 
 
