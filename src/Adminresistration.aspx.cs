@@ -325,19 +325,28 @@ public partial class Adminresistration : System.Web.UI.Page
                 return;
 
             }
-            // Convert.ToSingle throws on text that is not a number. Nothing in this handler
-            // catches that error.
-            if (Textbox3.Text != "")
+            // Convert.ToSingle throws on text that is not a number. That refuses the form, as a
+            // missing landmark does.
+            try
             {
-                distance1 = Convert.ToSingle(Textbox3.Text);
+                if (Textbox3.Text != "")
+                {
+                    distance1 = Convert.ToSingle(Textbox3.Text);
+                }
+                if (Textbox4.Text != "")
+                {
+                    distance2 = Convert.ToSingle(Textbox4.Text);
+                }
+                if (Textbox5.Text != "")
+                {
+                    distance3 = Convert.ToSingle(Textbox5.Text);
+                }
             }
-            if (Textbox4.Text != "")
+            catch (FormatException)
             {
-                distance2 = Convert.ToSingle(Textbox4.Text);
-            }
-            if (Textbox5.Text != "")
-            {
-                distance3 = Convert.ToSingle(Textbox5.Text);
+                i_error = 1;
+                Response.Output.Write("<script>alert('Distance Must Be A Number.');</script>");
+                return;
             }
 
             // An empty landmark box is written back as "Not Mentioned", so the checks below always

@@ -11,6 +11,7 @@ public class SubmitRuleTests : PageTests
 
     [Theory]
     [InlineData("Textbox19=", "alert('Atleast One Land Mark Should Be Provided...')")]
+    [InlineData("Textbox3=1.5 km", "alert('Distance Must Be A Number.')")]
     [InlineData("txtuser_nm=short", "alert('Username Length Must Be Atleast 6.')")]
     [InlineData("txtpassword=abc12;txtretype_password=abc12", "alert('Password Length Must Be Atleast 6.')")]
     [InlineData("txtretype_password=secret2", "alert('Password & Confirm Password Do Not Match.')")]
