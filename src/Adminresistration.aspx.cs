@@ -396,7 +396,7 @@ public partial class Adminresistration : System.Web.UI.Page
                             {
                                 // The 200-character limit applies only while the mediclaim panel
                                 // is showing.
-                                if (txtcompany.Text.Length < 200 || !Panel_med.Visible)
+                                if (txtcompany.Text.Length <= 200 || !Panel_med.Visible)
                                 {
                                     if (rdb_ayur.Checked || rdb_non_ayur.Checked)
                                     {
