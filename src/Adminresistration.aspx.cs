@@ -221,10 +221,10 @@ public partial class Adminresistration : System.Web.UI.Page
                 Session["ayur_status"] = "0";
             }
             Register.Start_date = DateTime.Now;
-            string s1 = Register.insert_adminr();
+            string result = Register.insert_adminr();
             // The flow row and the landmarks are written only when insert_adminr returns exactly
             // this string. Any other result is shown to the user as the message.
-            if (s1 == "2nd insert Complete")
+            if (result == "2nd insert Complete")
             {
                 // The account is stored: the solved code is spent.
                 Session["CaptchaImageText"] = GenerateRandomCode();
@@ -234,10 +234,10 @@ public partial class Adminresistration : System.Web.UI.Page
                 {
                     con.Open();
                     // The landmark rows are inserted only when this status-0 flow row is accepted.
-                    string rf = "insert into HosptblFlowInformation(Hid,Status) values(" + Convert.ToInt32(lblhid.Text) + ",0)";
-                    SqlCommand cminformation = new SqlCommand(rf, con);
-                    int fffff = cminformation.ExecuteNonQuery();
-                    if (fffff > 0)
+                    string flow_insert = "insert into HosptblFlowInformation(Hid,Status) values(" + Convert.ToInt32(lblhid.Text) + ",0)";
+                    SqlCommand cmd_flow = new SqlCommand(flow_insert, con);
+                    int flow_rows = cmd_flow.ExecuteNonQuery();
+                    if (flow_rows > 0)
                     {
                         string cmd_strng1 = "";
                         // The three landmark rows share the same hid and location. They differ
@@ -303,7 +303,7 @@ public partial class Adminresistration : System.Web.UI.Page
             }
             else
             {
-                lblmsg.Text = s1;
+                lblmsg.Text = result;
             }
         }
         catch (Exception ex)
@@ -717,13 +717,12 @@ public partial class Adminresistration : System.Web.UI.Page
 
                 con.Open();
 
-                string no = "HA" + txtuser_nm.Text;
+                string username = "HA" + txtuser_nm.Text;
                 // The candidate hid is a random 6-digit number, from 100000 to 999999.
-                string u = (100000 + next_random(900000)).ToString();
-                string s = "select username from administrator where username=@username";
-                string s1 = "select hid from administrator where hid=" + Convert.ToInt32(u) + "";
-                SqlCommand chk_cmd = null;
-                chk_cmd = new SqlCommand(s1, con);
+                int hid = 100000 + next_random(900000);
+                string select_username = "select username from administrator where username=@username";
+                string select_hid = "select hid from administrator where hid=" + hid;
+                SqlCommand chk_cmd = new SqlCommand(select_hid, con);
                 // If that hid is already taken, the username is reported as "Unavailable", even
                 // when the name itself is free.
                 if (chk_cmd.ExecuteScalar() != null)
@@ -735,8 +734,8 @@ public partial class Adminresistration : System.Web.UI.Page
                 }
                 else
                 {
-                    chk_cmd = new SqlCommand(s, con);
-                    chk_cmd.Parameters.AddWithValue("@username", no);
+                    chk_cmd = new SqlCommand(select_username, con);
+                    chk_cmd.Parameters.AddWithValue("@username", username);
                     if (chk_cmd.ExecuteScalar() != null)
                     {
 
@@ -750,7 +749,7 @@ public partial class Adminresistration : System.Web.UI.Page
                     {
                         lbluser.Text = "Available";
                         // The chosen id is kept in lblhid until reg reads it.
-                        lblhid.Text = u;
+                        lblhid.Text = hid.ToString();
                         hos_id.Visible = true;
 
                     }
