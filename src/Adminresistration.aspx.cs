@@ -104,7 +104,7 @@ public partial class Adminresistration : System.Web.UI.Page
             con.Open();
             string select = "select Country,Count_id from tblCountry";
             SqlCommand cmd = new SqlCommand(select, con);
-            SqlDataAdapter adp = new SqlDataAdapter(select, con);
+            SqlDataAdapter adp = new SqlDataAdapter();
             DataSet ds = new DataSet();
             adp.SelectCommand = cmd;
             adp.Fill(ds);
@@ -122,9 +122,8 @@ public partial class Adminresistration : System.Web.UI.Page
                 drp_country.Items.Insert(0, "No Country");
             }
         }
-        catch (Exception ex)
+        catch (Exception)
         {
-            ex.Message.ToString();
             lblmsg.Text = "Server Error!!!Try Again Later";
         }
         finally
@@ -239,16 +238,15 @@ public partial class Adminresistration : System.Web.UI.Page
                     int flow_rows = cmd_flow.ExecuteNonQuery();
                     if (flow_rows > 0)
                     {
-                        string cmd_strng1 = "";
                         // The three landmark rows share the same hid and location. They differ
                         // only in land, distance and count_land ('1', '2', '3'), so each hospital
                         // always gets exactly three rows.
-                        cmd_strng1 = "insert into landmark (hid,country_id,state_id,district_id,land,distance,address,phone,hname,count_land)values(@hid,@country_id,@state_id,@district_id,@land,@distance,@address,@phone,@hname,'1')";
+                        string cmd_strng1 = "insert into landmark (hid,country_id,state_id,district_id,land,distance,address,phone,hname,count_land)values(@hid,@country_id,@state_id,@district_id,@land,@distance,@address,@phone,@hname,'1')";
                         SqlCommand cm_1 = new SqlCommand(cmd_strng1, con);
                         cm_1.Parameters.AddWithValue("@hid", Convert.ToInt32(lblhid.Text));
-                        cm_1.Parameters.AddWithValue("@country_id", drp_country.SelectedValue.ToString());
-                        cm_1.Parameters.AddWithValue("@state_id", drp_state.SelectedValue.ToString());
-                        cm_1.Parameters.AddWithValue("@district_id", drp_district.SelectedValue.ToString());
+                        cm_1.Parameters.AddWithValue("@country_id", drp_country.SelectedValue);
+                        cm_1.Parameters.AddWithValue("@state_id", drp_state.SelectedValue);
+                        cm_1.Parameters.AddWithValue("@district_id", drp_district.SelectedValue);
                         cm_1.Parameters.AddWithValue("@land", landmark1);
                         cm_1.Parameters.AddWithValue("@distance", distance1);
                         cm_1.Parameters.AddWithValue("@address", txtaddress.Text);
@@ -259,9 +257,9 @@ public partial class Adminresistration : System.Web.UI.Page
                         cmd_strng1 = "insert into landmark (hid,country_id,state_id,district_id,land,distance,address,phone,hname,count_land)values(@hid,@country_id,@state_id,@district_id,@land,@distance,@address,@phone,@hname,'2')";
                         cm_1 = new SqlCommand(cmd_strng1, con);
                         cm_1.Parameters.AddWithValue("@hid", Convert.ToInt32(lblhid.Text));
-                        cm_1.Parameters.AddWithValue("@country_id", drp_country.SelectedValue.ToString());
-                        cm_1.Parameters.AddWithValue("@state_id", drp_state.SelectedValue.ToString());
-                        cm_1.Parameters.AddWithValue("@district_id", drp_district.SelectedValue.ToString());
+                        cm_1.Parameters.AddWithValue("@country_id", drp_country.SelectedValue);
+                        cm_1.Parameters.AddWithValue("@state_id", drp_state.SelectedValue);
+                        cm_1.Parameters.AddWithValue("@district_id", drp_district.SelectedValue);
                         cm_1.Parameters.AddWithValue("@land", landmark2);
                         cm_1.Parameters.AddWithValue("@distance", distance2);
                         cm_1.Parameters.AddWithValue("@address", txtaddress.Text);
@@ -273,9 +271,9 @@ public partial class Adminresistration : System.Web.UI.Page
                         cmd_strng1 = "insert into landmark (hid,country_id,state_id,district_id,land,distance,address,phone,hname,count_land)values(@hid,@country_id,@state_id,@district_id,@land,@distance,@address,@phone,@hname,'3')";
                         cm_1 = new SqlCommand(cmd_strng1, con);
                         cm_1.Parameters.AddWithValue("@hid", Convert.ToInt32(lblhid.Text));
-                        cm_1.Parameters.AddWithValue("@country_id", drp_country.SelectedValue.ToString());
-                        cm_1.Parameters.AddWithValue("@state_id", drp_state.SelectedValue.ToString());
-                        cm_1.Parameters.AddWithValue("@district_id", drp_district.SelectedValue.ToString());
+                        cm_1.Parameters.AddWithValue("@country_id", drp_country.SelectedValue);
+                        cm_1.Parameters.AddWithValue("@state_id", drp_state.SelectedValue);
+                        cm_1.Parameters.AddWithValue("@district_id", drp_district.SelectedValue);
                         cm_1.Parameters.AddWithValue("@land", landmark3);
                         cm_1.Parameters.AddWithValue("@distance", distance3);
                         cm_1.Parameters.AddWithValue("@address", txtaddress.Text);
@@ -294,7 +292,7 @@ public partial class Adminresistration : System.Web.UI.Page
                 }
                 catch (Exception ex)
                 {
-                    lblmsg.Text = ex.Message.ToString() + ". Please contact nornetec.com for this undesired problem.";
+                    lblmsg.Text = ex.Message + ". Please contact nornetec.com for this undesired problem.";
                 }
                 finally
                 {
@@ -306,9 +304,8 @@ public partial class Adminresistration : System.Web.UI.Page
                 lblmsg.Text = result;
             }
         }
-        catch (Exception ex)
+        catch (Exception)
         {
-            ex.Message.ToString();
         }
     }
 
@@ -405,7 +402,7 @@ public partial class Adminresistration : System.Web.UI.Page
                                             // The original length is less than or equal to the
                                             // length with spaces removed only when the username
                                             // has no spaces at all.
-                                            if (Convert.ToInt32(txtuser_nm.Text.Length) <= Convert.ToInt32(txtuser_nm.Text.Replace(" ", "").Length))
+                                            if (txtuser_nm.Text.Length <= txtuser_nm.Text.Replace(" ", "").Length)
                                             {
                                                 lbluser.Text = "";
                                                 lblmsg.Text = "";
@@ -552,14 +549,12 @@ public partial class Adminresistration : System.Web.UI.Page
             // other country.
             drp_currency.Items[1].Enabled = true;
 
-            ListItem dListItem1 = drp_currency.Items.FindByText("INR");
-            drp_currency.SelectedIndex = drp_currency.Items.IndexOf(dListItem1);
+            drp_currency.SelectedIndex = drp_currency.Items.IndexOf(drp_currency.Items.FindByText("INR"));
             drp_currency.Enabled = false;
         }
         else
         {
             drp_currency.Enabled = true;
-            ListItem dListItem2 = drp_currency.Items.FindByText("INR");
             drp_currency.Items[1].Enabled = false;
         }
     }
@@ -601,7 +596,7 @@ public partial class Adminresistration : System.Web.UI.Page
         }
         catch (Exception ex)
         {
-            lblmsg.Text = ex.Message.ToString();
+            lblmsg.Text = ex.Message;
 
         }
         finally
@@ -664,7 +659,7 @@ public partial class Adminresistration : System.Web.UI.Page
         }
         catch (Exception ex)
         {
-            lblmsg.Text = ex.Message.ToString();
+            lblmsg.Text = ex.Message;
 
         }
         finally
@@ -706,7 +701,7 @@ public partial class Adminresistration : System.Web.UI.Page
     /// </summary>
     private void chk_usernm()
     {
-        if (Convert.ToInt32(txtuser_nm.Text.Length) <= Convert.ToInt32(txtuser_nm.Text.Replace(" ", "").Length))
+        if (txtuser_nm.Text.Length <= txtuser_nm.Text.Replace(" ", "").Length)
         {
             lbluser.Text = "";
             lblmsg.Text = "";
@@ -755,12 +750,11 @@ public partial class Adminresistration : System.Web.UI.Page
                     }
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
 
                 // Any database error here leaves lbluser empty. Button1_Click then neither
                 // registers nor shows an alert.
-                ex.Message.ToString();
             }
             finally
             {
