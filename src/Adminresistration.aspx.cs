@@ -64,7 +64,7 @@ public partial class Adminresistration : System.Web.UI.Page
     }
     /// <summary>
     /// This builds a 6-character captcha code. Each character is picked from s at an index based on
-    /// next_random(67), which returns 0 to 66.
+    /// next_random(s.Length), which returns 0 to 66.
     /// </summary>
     private string GenerateRandomCode()
     {
@@ -72,7 +72,7 @@ public partial class Adminresistration : System.Web.UI.Page
         string r = "";
         for (int i = 0; i < 6; i++)
         {
-            int num = next_random(67);
+            int num = next_random(s.Length);
             // Index 0 falls through to Substring(0, 1), so both 0 and 1 pick the first character.
             // Any other value n picks the character at n - 1.
             if (num != 0 && num <= s.Length)
@@ -84,7 +84,7 @@ public partial class Adminresistration : System.Web.UI.Page
     }
     /// <summary>
     /// This returns a value from 0 to max - 1. It takes 4 random bytes as a uint and reduces them
-    /// modulo max. For example, 4000000000 % 67 = 47.
+    /// modulo max. For example, 4000000000 % 67 = 36.
     /// </summary>
     private int next_random(int max)
     {
