@@ -15,11 +15,11 @@ public partial class Adminresistration : System.Web.UI.Page
         if (!IsPostBack)
         {
 
-            fillcontry();
+            fillcountry();
 
             fillstate();
 
-            filldiscrit();
+            filldistrict();
 
             lk_new_code_Click(sender, e);
         }
@@ -50,10 +50,9 @@ public partial class Adminresistration : System.Web.UI.Page
     }
 
 
-    protected void fillcontry()
+    protected void fillcountry()
     {
 
-        ds = new DataSet();
 
         string qu = "SELECT Count_id,Country FROM Country";
 
@@ -80,7 +79,6 @@ public partial class Adminresistration : System.Web.UI.Page
     protected void fillstate()
     {
 
-        ds = new DataSet();
 
 
 
@@ -113,10 +111,9 @@ public partial class Adminresistration : System.Web.UI.Page
     }
 
 
-    protected void filldiscrit()
+    protected void filldistrict()
     {
 
-        ds = new DataSet();
 
 
 
@@ -146,11 +143,11 @@ public partial class Adminresistration : System.Web.UI.Page
     protected void DropDownList1_SelectedIndexChanged(object sender, EventArgs e)
     {
         fillstate();
-        filldiscrit();
+        filldistrict();
     }
     protected void DropDownList2_SelectedIndexChanged(object sender, EventArgs e)
     {
-        filldiscrit();
+        filldistrict();
     }
     protected void Button1_Click(object sender, ImageClickEventArgs e)
     {
@@ -183,18 +180,18 @@ public partial class Adminresistration : System.Web.UI.Page
                 {
                  System.IO.FileInfo file;
                  string path;
-                 string s;
+                 string mediclaim;
 
 
                 if (med_notavail.Checked == true)
                 {
 
-                    s = med_notavail.Text;
+                    mediclaim = med_notavail.Text;
                 }
 
                 else
                 {
-                    s = med_avail.Text;
+                    mediclaim = med_avail.Text;
 
                     string xmlFolder = Server.MapPath(".") + "\\xmlfiles\\";
                     path = PathInFolder(xmlFolder, txthos_nm.Text.Replace(" ", "_").ToLower() + ".xml");
@@ -215,14 +212,14 @@ public partial class Adminresistration : System.Web.UI.Page
                             fs1.Read(buffer, 0, (int)fs1.Length);
                         }
                         file1.Delete();
-                        fs.Write(buffer, 0, (int)buffer.Length);
+                        fs.Write(buffer, 0, buffer.Length);
                     }
                 }
 
 
                 qry = "INSERT INTO [dbo].[Hospital_personal_info]( [hos_nm] ,[non_ayur] , [ayur],[hos_dtl],[web_addr],[count_id],[state_id], [dist_id] ,[address] ,[land_mark],[cont_pr],[cont_no] ,[bet_counter],[out_door],[lab],[op],[ot],[ortho],[pyscho],[von],[pvt_ambu] ,[med_avil],[com_name] ,[username] ,[password] ,[cus_support] ,[blood_avail],[re_pass],[email],[Currency])" +
 
-                      "  output inserted.[hos_id] values('"+ SqlText(txthos_nm.Text.Trim().ToString()) +"','" + rdb_non_ayur.Checked.ToString().Trim() + "','" + rdb_ayur.Checked.ToString().Trim() + "','" + SqlText(txthos_details.Text.Trim().ToString()) + "','" + SqlText(txtweb_addr.Text.Trim().ToString()) + "','" + SqlText(drp_country.SelectedItem.Value.ToString().Trim()) + "','" + SqlText(drp_state.SelectedItem.Value.ToString().Trim()) + "','" + SqlText(drp_district.SelectedItem.Value.ToString().Trim()) + "','" + SqlText(txtaddress.Text.Trim().ToString()) +"','" + SqlText(txtland_mark.Text.Trim().ToString()) +"','"+ SqlText(txtcontactperson.Text.Trim().ToString()) +"','"+ SqlText(txtcontactno.Text.Trim().ToString()) +"','" + SqlText(Textbox19.Text.Trim().ToString()) + "','"+ SqlText(Textbox3.Text.Trim().ToString()) +"','" + SqlText(Textbox1.Text.Trim().ToString()) + "','"+ SqlText(Textbox4.Text.Trim().ToString()) +"','"+ SqlText(Textbox2.Text.Trim().ToString()) +"','"+ SqlText(Textbox5.Text.Trim().ToString()) +"','"+ med_notavail.Checked.ToString().Trim() +"','"+ ambu_notavail.Checked.ToString().Trim() + "','" + ambu_avail.Checked.ToString().Trim() + "','" + med_avail.Checked.ToString().Trim() + "','" + SqlText(s) +"','" + SqlText(txtuser_nm.Text.Trim().ToString()) +"','"+SqlText(new Cryptography().Encrypt(txtpassword.Text.Trim()))+"','" + SqlText(txtcussupport.Text.Trim().ToString()) + "','" + Blood_avail.Checked.ToString() + "','" + SqlText(new Cryptography().Encrypt(txtretype_password.Text.Trim())) + "','" + SqlText(txtemail.Text.Trim().ToString()) + "','" + SqlText(drp_currency.SelectedItem.Text.Trim()) + "')";
+                      "  output inserted.[hos_id] values('"+ SqlText(txthos_nm.Text.Trim()) +"','" + rdb_non_ayur.Checked.ToString() + "','" + rdb_ayur.Checked.ToString() + "','" + SqlText(txthos_details.Text.Trim()) + "','" + SqlText(txtweb_addr.Text.Trim()) + "','" + SqlText(drp_country.SelectedItem.Value.Trim()) + "','" + SqlText(drp_state.SelectedItem.Value.Trim()) + "','" + SqlText(drp_district.SelectedItem.Value.Trim()) + "','" + SqlText(txtaddress.Text.Trim()) +"','" + SqlText(txtland_mark.Text.Trim()) +"','"+ SqlText(txtcontactperson.Text.Trim()) +"','"+ SqlText(txtcontactno.Text.Trim()) +"','" + SqlText(Textbox19.Text.Trim()) + "','"+ SqlText(Textbox3.Text.Trim()) +"','" + SqlText(Textbox1.Text.Trim()) + "','"+ SqlText(Textbox4.Text.Trim()) +"','"+ SqlText(Textbox2.Text.Trim()) +"','"+ SqlText(Textbox5.Text.Trim()) +"','"+ med_notavail.Checked.ToString() +"','"+ ambu_notavail.Checked.ToString() + "','" + ambu_avail.Checked.ToString() + "','" + med_avail.Checked.ToString() + "','" + SqlText(mediclaim) +"','" + SqlText(txtuser_nm.Text.Trim()) +"','"+SqlText(new Cryptography().Encrypt(txtpassword.Text.Trim()))+"','" + SqlText(txtcussupport.Text.Trim()) + "','" + Blood_avail.Checked.ToString() + "','" + SqlText(new Cryptography().Encrypt(txtretype_password.Text.Trim())) + "','" + SqlText(txtemail.Text.Trim()) + "','" + SqlText(drp_currency.SelectedItem.Text.Trim()) + "')";
 
                 ExecuteQueryFill();
                 dr.Read();
@@ -231,16 +228,16 @@ public partial class Adminresistration : System.Web.UI.Page
 
 
                 qry = "insert into[Hospital_address]([hos_id],[address],[state_id],[count_id],[dist_id],[land_mark],[cont_pr])" +
-                        "values(" + hospital_id + ",'" + SqlText(txtaddress.Text.Trim().ToString()) + "','" + SqlText(drp_state.SelectedItem.Value.ToString()) + "','" + SqlText(drp_country.SelectedItem.Value.ToString()) + "','" + SqlText(drp_district.SelectedItem.Value.ToString().Trim()) + "','" + SqlText(txtland_mark.Text.Trim().ToString()) + "','" + SqlText(txtcontactperson.Text.Trim().ToString())  + "')";
+                        "values(" + hospital_id + ",'" + SqlText(txtaddress.Text.Trim()) + "','" + SqlText(drp_state.SelectedItem.Value) + "','" + SqlText(drp_country.SelectedItem.Value) + "','" + SqlText(drp_district.SelectedItem.Value.Trim()) + "','" + SqlText(txtland_mark.Text.Trim()) + "','" + SqlText(txtcontactperson.Text.Trim())  + "')";
 
-                ExcecuteQuery();
+                ExecuteQuery();
 
                 qry=" update Hospital_personal_info set date=getdate() where hos_id=" + hospital_id;
-                 ExcecuteQuery();
+                 ExecuteQuery();
 
-                 qry = "  INSERT INTO [health_tourism].[dbo].[Registration]([type],[Reference_Number],[user_name],[Password],[status],[name],date,user_id)  values('Hospital','" + SqlText(CodeNumberTextBox.Text) + "','" + SqlText(txtuser_nm.Text.Trim().ToString()) + "','" + SqlText(new Cryptography().Encrypt(txtpassword.Text.Trim())) + "','Yes','" + SqlText(txthos_nm.Text.Trim().ToString()) + "',getdate()," + hospital_id + ")";
+                 qry = "  INSERT INTO [health_tourism].[dbo].[Registration]([type],[Reference_Number],[user_name],[Password],[status],[name],date,user_id)  values('Hospital','" + SqlText(CodeNumberTextBox.Text) + "','" + SqlText(txtuser_nm.Text.Trim()) + "','" + SqlText(new Cryptography().Encrypt(txtpassword.Text.Trim())) + "','Yes','" + SqlText(txthos_nm.Text.Trim()) + "',getdate()," + hospital_id + ")";
 
-                ExcecuteQuery();
+                ExecuteQuery();
 
 
                 if (chk_terms.Checked == true)
@@ -286,7 +283,7 @@ public partial class Adminresistration : System.Web.UI.Page
         {
 
 
-            qry = "select user_name from Registration where user_name='" + SqlText(txtuser_nm.Text.Trim().ToString()) + "' ";
+            qry = "select user_name from Registration where user_name='" + SqlText(txtuser_nm.Text.Trim()) + "' ";
 
             ExecuteQueryFill();
            lbluser.Visible = false;
