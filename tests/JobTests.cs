@@ -5,7 +5,7 @@ using System.Text;
 using System.Text.RegularExpressions;
 using Xunit;
 
-/// <summary>One test for each job of ../shared/JOBS.md that runs over HTTP (1 to 8).</summary>
+/// <summary>One test for each thing a person does with the form, over HTTP.</summary>
 [Collection("stack")]
 public class JobTests : PageTests
 {
